@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class DamageAttribute : MonoBehaviour {
+	public float damage=10;
+}
