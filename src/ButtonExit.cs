@@ -1,7 +1,7 @@
 /*
  * Returns to the main menu through a curtain transition, with no confirmation. A click starts the
- * curtain, and Update then polls each frame until the curtain reports done before loading
- * MainMenu.
+ * curtain, and Update then polls each frame until the curtain reports done, then transfers the
+ * round's points once (as ButtonRetryGame does) before loading MainMenu.
  */
 using UnityEngine;
 
@@ -31,7 +31,6 @@ public class ButtonExit : MonoBehaviour {
 	}
 	
 	void OnMouseUpAsButton () {
-		State.TransferPoint();
 		if( GameObject.Find("Curtain").GetComponent<Curtain>().called ) return;
 		called = true;
 		if( Configs.optionUseSFX )	audioS.Play();
