@@ -16,7 +16,7 @@ public class CamTouch : MonoBehaviour {
 
 	private Vector3 touchPoint;
 
-	void Start () {
+	void Awake () {
 		toucher1 = GameObject.Find("Toucher1");
 		toucher2 = GameObject.Find("Toucher2");
 

@@ -127,11 +127,11 @@ public class ScriptCamDungeon : MonoBehaviour
 				
 				
 				
-				portaitCamRectH = 1f;
+				// Both sides scale by dungeonMinimalRatio, as below; e.g. 1080x1920 gives width 1 and
+				// height 0.84375 at y 0.078125.
+				portaitCamRectH = (dungeonAreaHeight / (screenHeight)) * dungeonMinimalRatio;
 				
-				// Full height, with the width fraction set to area pixels over screen pixels; e.g.
-				// 800/1080 ≈ 0.741, centred at x ≈ 0.130.
-				portaitCamRectW = (dungeonAreaWidth / (screenWidth)); 
+				portaitCamRectW = (dungeonAreaWidth / (screenWidth)) * dungeonMinimalRatio; 
 				
 				portaitCamRectX = (1f - portaitCamRectW) / 2f;
 				

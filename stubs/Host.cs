@@ -125,6 +125,20 @@ namespace UnityEngine
 		{
 			Time.BeginFrame();
 			TouchManager.Instance.Apply();
+			StartNewScripts();
+			Physics2D.Step();
+			RunScripts("Update");
+			RunScripts("LateUpdate");
+			Renderer.UpdateVisibility();
+			Camera.SendPreRender();
+			DestroyQueued();
+			LoadPendingLevel();
+			Time.EndFrame();
+		}
+
+		// Start reaches each new, enabled script once, before its first Update or click.
+		static void StartNewScripts()
+		{
 			foreach (GameObject go in objects.ToArray())
 			{
 				List<Component> list = go.components;
@@ -138,14 +152,6 @@ namespace UnityEngine
 					}
 				}
 			}
-			Physics2D.Step();
-			RunScripts("Update");
-			RunScripts("LateUpdate");
-			Renderer.UpdateVisibility();
-			Camera.SendPreRender();
-			DestroyQueued();
-			LoadPendingLevel();
-			Time.EndFrame();
 		}
 
 		static void RunScripts(string message)
@@ -172,6 +178,7 @@ namespace UnityEngine
 			{
 				return;
 			}
+			StartNewScripts();
 			Messages.SendToObject(go, "OnMouseDown", null, true);
 			Messages.SendToObject(go, "OnMouseUpAsButton", null, true);
 		}
