@@ -36,9 +36,9 @@ public static class Program
             }
             catch (Exception e)
             {
-                if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-                string at = e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
-                Console.Out.WriteLine("error: " + e.GetType().Name + ": " + e.Message + (at != null ? " (" + at + ")" : ""));
+                // A typing mistake in a word; anything else with the place it was thrown from.
+                string at = e is CommandError ? null : e.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
+                Console.Out.WriteLine("error: " + (at == null ? e.Message : e.GetType().Name + ": " + e.Message + " (" + at + ")"));
             }
         }
         return 0;
@@ -57,34 +57,47 @@ public static class Program
         switch (w[0])
         {
             case "load":
-                Application.LoadLevel(w[1]);
+                Application.LoadLevel(w.Length == 2 ? w[1] : throw Usage(w[0]));
                 Host.LoadPendingLevel();
                 break;
             case "frames":
-                for (int n = Int(w, 1, 1); n > 0 && !Host.QuitRequested; n--) Host.Frame();
+                for (int n = w.Length > 1 ? (int)Num(w, 1) : 1; n > 0 && !Host.QuitRequested; n--) Host.Frame();
                 break;
             case "click":
                 Host.Click(Nth(w));
                 break;
             case "touch":
-                TouchScript.TouchManager.Instance.PressTouch(Int(w, 1, 0), new Vector2(Float(w[2]), Float(w[3])));
+                TouchScript.TouchManager.Instance.PressTouch((int)Num(w, 1), new Vector2(Num(w, 2), Num(w, 3)));
                 break;
             case "release":
-                TouchScript.TouchManager.Instance.ReleaseTouch(Int(w, 1, 0));
+                TouchScript.TouchManager.Instance.ReleaseTouch((int)Num(w, 1));
                 break;
             case "screen":
-                Screen.SetResolution(Int(w, 1, 1080), Int(w, 2, 1920), false);
+                Screen.SetResolution((int)Num(w, 1), (int)Num(w, 2), false);
                 break;
             case "show":
                 Show(Nth(w));
+                break;
+            case "spawn":
+                // The inspector menu that State's enemyToGenerate and formationIdx are kept for.
+                if (w.Length > 1) State.enemyToGenerate = w[1];
+                if (w.Length > 2) State.formationIdx = Array.IndexOf(State.formationString, w[2]) is int f && f >= 0 ? f : throw Usage(w[0]);
+                State.CreateEnemy(State.enemyToGenerate, (State.FormationBase)State.formationIdx, false);
+                break;
+            case "call":
+                // What a scene's event would call: a public method without arguments.
+                if (w.Length < 3) throw Usage(w[0]);
+                GameObject target = Nth(w.Where((_, i) => i != 1).ToArray());
+                Component owner = target.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetMethod(w[1], Type.EmptyTypes) != null)
+                    ?? throw new CommandError("no method " + w[1] + " on " + target.name);
+                owner.GetType().GetMethod(w[1], Type.EmptyTypes).Invoke(owner, null);
                 break;
             case "list":
                 foreach (GameObject go in Host.Objects.Where(o => o != null && o.activeInHierarchy))
                     output.WriteLine(go.name + " " + go.transform.position);
                 break;
             default:
-                output.WriteLine("unknown command: " + line.Trim() + " (load, frames, click, touch, release, screen, show, list)");
-                break;
+                throw new CommandError("unknown command: " + line.Trim() + " (" + string.Join(", ", Usages.Values) + ")");
         }
         return !Host.QuitRequested;
     }
@@ -92,19 +105,34 @@ public static class Program
     static void OnLevelLoaded(string scene) => output.WriteLine("loaded " + scene);
     static void OnQuitting() => output.WriteLine("quit");
 
-    static int Int(string[] w, int i, int dflt) => w.Length > i ? int.Parse(w[i], CultureInfo.InvariantCulture) : dflt;
-    static float Float(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    /// <summary>A mistake in a typed command: Main prints its message alone.</summary>
+    public sealed class CommandError : Exception
+    {
+        public CommandError(string message) : base(message) { }
+    }
+
+    static readonly Dictionary<string, string> Usages = new Dictionary<string, string>
+    {
+        ["load"] = "load SCENE", ["frames"] = "frames N", ["click"] = "click NAME [K]", ["touch"] = "touch ID X Y",
+        ["release"] = "release ID", ["screen"] = "screen W H", ["show"] = "show NAME [K]", ["list"] = "list",
+        ["spawn"] = "spawn [NAME [FORMATION]]", ["call"] = "call METHOD NAME [K]",
+    };
+
+    static CommandError Usage(string command) => new CommandError("usage: " + Usages[command]);
+
+    static float Num(string[] w, int i) =>
+        w.Length > i && float.TryParse(w[i], NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : throw Usage(w[0]);
 
     /// <summary>"NAME [K]": the K-th (from 1) active object of that name; the name may hold spaces.</summary>
     static GameObject Nth(string[] w)
     {
-        if (w.Length < 2) throw new ArgumentException(w[0] + " needs a NAME");
-        int k = 1, end = w.Length;
-        if (w.Length > 2 && int.TryParse(w[w.Length - 1], NumberStyles.Integer, CultureInfo.InvariantCulture, out k)) end--;
-        else k = 1;
-        string name = string.Join(" ", w, 1, end - 1);
+        if (w.Length < 2) throw Usage(w[0]);
+        int k = 1;
+        bool counted = w.Length > 2 && int.TryParse(w[w.Length - 1], NumberStyles.Integer, CultureInfo.InvariantCulture, out k);
+        if (!counted) k = 1;
+        string name = string.Join(" ", w, 1, w.Length - (counted ? 2 : 1));
         List<GameObject> all = Host.FindAll(name);
-        if (k < 1 || k > all.Count) throw new ArgumentException("no active object " + name + (k > 1 ? " #" + k : "") + " (" + all.Count + " found)");
+        if (k < 1 || k > all.Count) throw new CommandError("no active object " + name + (k > 1 ? " #" + k : "") + " (" + all.Count + " found)");
         return all[k - 1];
     }
 
@@ -112,6 +140,8 @@ public static class Program
     {
         output.WriteLine(go.name + " active=" + go.activeInHierarchy + " pos=" + go.transform.position
             + (go.transform.parent != null ? " parent=" + go.transform.parent.name : "") + (go.tag != "Untagged" ? " tag=" + go.tag : ""));
+        GameObject[] children = Host.Objects.Where(o => o.transform.parent == go.transform).ToArray();
+        if (children.Length > 0) output.WriteLine("  children = " + Fmt(children, 0));
         foreach (Component c in go.GetComponents<Component>())
         {
             output.WriteLine("  " + c.GetType().Name);
