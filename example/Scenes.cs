@@ -170,6 +170,7 @@ public static class Scenes
             Park(name, "Enemy", Sr(400, 250), Circle(120), Au(0.5f), Damage(30), C<Boss>(b =>
             {
                 b.bossType = type;
+                b.dropPowerup = true;
                 b.impact = Clip(name + "_impact", 1);
                 b.laserFX = Clip(name + "_laser", 0.5f);
                 b.alertFX = Clip(name + "_alert", 2);

@@ -68,8 +68,11 @@ namespace UnityEngine
 			}
 		}
 
-		// Stored only: the host runs frames at its own pace.
-		public static int targetFrameRate { get; set; } = -1;
+		// Ignored: the host runs frames at its own pace.
+		public static int targetFrameRate
+		{
+			set { }
+		}
 	}
 
 	// Game time: every frame lasts 1/30 s.
@@ -88,13 +91,6 @@ namespace UnityEngine
 			get { return ticks / 30f; }
 		}
 
-		public static int frameCount { get; private set; }
-
-		internal static void BeginFrame()
-		{
-			frameCount++;
-		}
-
 		internal static void EndFrame()
 		{
 			ticks++;
@@ -103,7 +99,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			ticks = 0;
-			frameCount = 0;
 		}
 	}
 
@@ -191,14 +186,6 @@ namespace UnityEngine
 		public T GetStatic<T>(string fieldName)
 		{
 			throw new InvalidOperationException("AndroidJavaObject is only available on an Android device.");
-		}
-	}
-
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className)
-			: base(className)
-		{
 		}
 	}
 }

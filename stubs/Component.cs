@@ -30,7 +30,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return go.tag; }
-			set { go.tag = value; }
 		}
 
 		internal override bool IsGone
@@ -168,11 +167,6 @@ namespace UnityEngine
 			}
 			table[message] = handler;
 			return handler;
-		}
-
-		internal static bool Has(MonoBehaviour target, string message)
-		{
-			return Lookup(target.GetType(), message) != null;
 		}
 
 		// Exceptions thrown by the script come out unwrapped.

@@ -93,11 +93,6 @@ namespace UnityEngine
 			throw new ArgumentException("Scene '" + name + "' is not registered with Host.RegisterScene.");
 		}
 
-		internal static string SceneName(int index)
-		{
-			return index >= 0 && index < scenes.Count ? scenes[index].name : "";
-		}
-
 		internal static void RequestLoad(int index)
 		{
 			if (index < 0 || index >= scenes.Count)
@@ -123,7 +118,6 @@ namespace UnityEngine
 		// visibility and OnPreRender, the destroys, and a level load asked for during the frame.
 		public static void Frame()
 		{
-			Time.BeginFrame();
 			TouchManager.Instance.Apply();
 			StartNewScripts();
 			Physics2D.Step();

@@ -85,11 +85,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return !IsNull(o);
-		}
-
 		public override bool Equals(object other)
 		{
 			if (other == null)
@@ -102,11 +97,6 @@ namespace UnityEngine
 		public override int GetHashCode()
 		{
 			return id;
-		}
-
-		public override string ToString()
-		{
-			return name + " (" + GetType().FullName + ")";
 		}
 	}
 }

@@ -8,18 +8,10 @@ namespace UnityEngine
 {
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger { get; set; }
-
 		internal virtual bool TryGetShape(out Shape shape)
 		{
 			shape = default(Shape);
 			return false;
-		}
-
-		internal override void CopyFrom(Component source)
-		{
-			base.CopyFrom(source);
-			isTrigger = ((Collider2D)source).isTrigger;
 		}
 	}
 

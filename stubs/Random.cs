@@ -4,18 +4,12 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static int currentSeed;
 		static System.Random source = new System.Random(0);
 
 		// Setting the seed restarts the sequence.
 		public static int seed
 		{
-			get { return currentSeed; }
-			set
-			{
-				currentSeed = value;
-				source = new System.Random(value);
-			}
+			set { source = new System.Random(value); }
 		}
 
 		// A float from 0 to 1, both ends included.

@@ -7,15 +7,16 @@ namespace UnityEngine
 {
 	public class Texture2D : Object
 	{
+		// Holds no pixels; nothing reads its size.
 		public Texture2D(int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 
-		public int width { get; private set; }
-		public int height { get; private set; }
-		public float mipMapBias { get; set; }
+		// Ignored: nothing is drawn.
+		public float mipMapBias
+		{
+			set { }
+		}
 	}
 
 	public class Sprite : Object
@@ -24,7 +25,6 @@ namespace UnityEngine
 		{
 		}
 
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 		public float pixelsPerUnit { get; private set; }
 
@@ -47,7 +47,6 @@ namespace UnityEngine
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
 			Sprite s = new Sprite();
-			s.texture = texture;
 			s.rect = rect;
 			s.NormalizedPivot = pivot;
 			s.pixelsPerUnit = pixelsPerUnit > 0f ? pixelsPerUnit : 100f;

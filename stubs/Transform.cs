@@ -48,12 +48,6 @@ namespace UnityEngine
 			set { localPos = ReferenceEquals(parentTransform, null) ? value : value - parentTransform.position; }
 		}
 
-		internal Quaternion LocalRotation
-		{
-			get { return localRot; }
-			set { localRot = value; }
-		}
-
 		public Quaternion rotation
 		{
 			get { return ReferenceEquals(parentTransform, null) ? localRot : Quaternion.Multiply(parentTransform.rotation, localRot); }

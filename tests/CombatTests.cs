@@ -227,7 +227,6 @@ public class CombatTests : GameTest
 	{
 		StartStage(1);
 		PlayerAct.weaponSlot[0] = PlayerAct.WEAPON_NONE;
-		Find<Boss>("BossMini").dropPowerup = true;
 		Boss boss = SpawnBoss("BossMini");
 		Frames(30);
 		boss.hitPoint = 1;

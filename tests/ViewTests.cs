@@ -91,7 +91,7 @@ public class ViewTests : GameTest
 		Frames(1);
 		Assert.False(Shown("ButtonResume"));
 		Assert.False(TextShown("TextResume"));
-		Find<ButtonResume>("ButtonResume").Show();
+		Run("call Show ButtonResume");
 		State.paused = true;
 		Assert.True(Shown("ButtonResume"));
 		Assert.True(TextShown("TextResume"));
