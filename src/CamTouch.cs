@@ -3,8 +3,8 @@
  * touches, which PlayerAct then follows. It subscribes to TouchesBegan while enabled, as
  * InputExample does. A touch that lands on a touch button (ButtonShield or ButtonHover) becomes the
  * button touch and brings Toucher2 there with its collider on; any other touch, while no control
- * touch runs, becomes the control touch, keeping the ship's offset from the finger, and brings
- * Toucher1 there with its collider on.
+ * touch runs (its finger still down), becomes the control touch, keeping the ship's offset from
+ * the finger, and brings Toucher1 there with its collider on.
  */
 using UnityEngine;
 using TouchScript;
@@ -45,7 +45,7 @@ public class CamTouch : MonoBehaviour {
 				PlayerAct.buttonIdOnTouch = touch.Id;
 				toucher2.transform.position = touchPoint;
 				toucher2.GetComponent<Collider2D>().enabled = true;
-			} else if (!PlayerAct.onControl) {
+			} else if (!IsControlRunning(touch)) {
 				PlayerAct.onControl = true;
 				PlayerAct.controlIdOnTouch = touch.Id;
 				PlayerAct.playerFirstClickDelta = State.playerObject.transform.position - touchPoint;
@@ -53,6 +53,19 @@ public class CamTouch : MonoBehaviour {
 				toucher1.GetComponent<Collider2D>().enabled = true;
 			}
 		}
+	}
+
+	// PlayerAct keeps onControl while paused, so a finger lifted then leaves it set: only a finger
+	// still down, other than the new one, runs the control touch.
+	private bool IsControlRunning (TouchPoint newTouch) {
+		if (PlayerAct.onControl) {
+			foreach (TouchPoint active in TouchManager.Instance.ActiveTouches) {
+				if (active.Id == PlayerAct.controlIdOnTouch && active != newTouch) {
+					return true;
+				}
+			}
+		}
+		return false;
 	}
 
 	private bool IsOnTouchButton (Vector3 point) {

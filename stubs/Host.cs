@@ -165,10 +165,11 @@ namespace UnityEngine
 		}
 
 		// A press and release with the mouse on the object: OnMouseDown, then OnMouseUpAsButton,
-		// to its enabled scripts if it is active.
+		// to its enabled scripts if it is active and has an enabled Collider2D, as the engine
+		// reaches only objects whose collider the mouse hits.
 		public static void Click(GameObject go)
 		{
-			if (go == null || !go.activeInHierarchy)
+			if (go == null || !go.activeInHierarchy || !go.components.Exists(c => c is Collider2D col && col.enabled))
 			{
 				return;
 			}

@@ -268,4 +268,21 @@ public class ViewTests : GameTest
 		Assert.False(Shown("GameoverSprite"));
 		Assert.False(TextShown("TextContinue"));
 	}
+
+	[Fact]
+	public void Panel_continue_takes_a_new_tap_after_a_death_while_steering()
+	{
+		Load("Stage");
+		Frames(125);
+		Run("touch 1 540 448", "frames 1");
+		PlayerAct.hitPoint = 5;
+		GameObject.Instantiate(Find("EnemyBeam1")).GetComponent<BulletBase>().Activate(0, -512, 270);
+		Frames(110);
+		Assert.True(State.paused);
+		Find<ButtonPlayContinue>("ButtonContinue").Show();
+		Run("release 1", "frames 1", "touch 2 540 760", "frames 1");
+		Assert.False(State.paused);
+		Assert.Equal(PlayerAct.hitPointLimit, PlayerAct.hitPoint);
+		Assert.True(Shown("Player"));
+	}
 }
