@@ -541,7 +541,15 @@ public class Configs
         if (data.Length == 0)
             return;
 
-        string raw = EncryptionHelper.Decrypt(data, AndroidInfo.GetSerial());
+        string raw;
+        try
+        {
+            raw = EncryptionHelper.Decrypt(data, AndroidInfo.GetSerial());
+        }
+        catch
+        {
+            raw = string.Empty;
+        }
 
 		if (raw.Length == 0)
 		{
@@ -748,7 +756,16 @@ public class Configs
         }
         if (data.Length == 0)
             return;
-        XElement root = XElement.Parse( data );
+        XElement root = null;
+        try
+        {
+            root = XElement.Parse( data );
+        }
+        catch
+        {
+            Debug.Log ("failed to parse >> config.xml");
+            return;
+        }
 
 		try
 		{

@@ -84,6 +84,10 @@ public class PlayerShield : MonoBehaviour {
 	}
 	void OnTriggerEnter2D(Collider2D fromObject){
 
+		if (State.paused) {
+			return;
+		}
+
 		switch(fromObject.tag){
 			
 		case "Enemy":

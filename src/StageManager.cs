@@ -389,7 +389,7 @@ public class StageManager : MonoBehaviour
         enemy.intro = new EnemyConfig.SpawnInfo[6];
         CreateEnemy(ref enemy.intro[0], "EnemyMTS1", State.FormationBase.TOP_FORMATION_3, 0, 70, 90);
         CreateEnemy(ref enemy.intro[1], "EnemyMTS1", State.FormationBase.LEFT_FORMATION_3, 0, 70, 90);
-        CreateEnemy(ref enemy.intro[2], "EnemyMTS1", State.FormationBase.LEFT_FORMATION_3, 0, 70, 90);
+        CreateEnemy(ref enemy.intro[2], "EnemyMTS1", State.FormationBase.RIGHT_FORMATION_3, 0, 70, 90);
         CreateEnemy(ref enemy.intro[3], "EnemyMTS2", State.FormationBase.TOP_SINGLE, 0, 70, 100);
         CreateEnemy(ref enemy.intro[4], "EnemyMTS2", State.FormationBase.LEFT_SINGLE, 0, 70, 100);
         CreateEnemy(ref enemy.intro[5], "EnemyMTS2", State.FormationBase.RIGHT_SINGLE, 0, 70, 100);
@@ -429,7 +429,7 @@ public class StageManager : MonoBehaviour
         enemy.intro = new EnemyConfig.SpawnInfo[6];
         CreateEnemy(ref enemy.intro[0], "EnemyMTS1", State.FormationBase.TOP_FORMATION_3, 0, 65, 85);
         CreateEnemy(ref enemy.intro[1], "EnemyMTS1", State.FormationBase.LEFT_FORMATION_3, 0, 65, 85);
-        CreateEnemy(ref enemy.intro[2], "EnemyMTS1", State.FormationBase.LEFT_FORMATION_3, 0, 65, 85);
+        CreateEnemy(ref enemy.intro[2], "EnemyMTS1", State.FormationBase.RIGHT_FORMATION_3, 0, 65, 85);
         CreateEnemy(ref enemy.intro[3], "EnemyMTS2", State.FormationBase.TOP_FORMATION_3, 0, 65, 95);
         CreateEnemy(ref enemy.intro[4], "EnemyMTS2", State.FormationBase.LEFT_SINGLE, 0, 65, 95);
         CreateEnemy(ref enemy.intro[5], "EnemyMTS2", State.FormationBase.RIGHT_SINGLE, 0, 65, 95);
@@ -469,7 +469,7 @@ public class StageManager : MonoBehaviour
         enemy.intro = new EnemyConfig.SpawnInfo[6];
         CreateEnemy(ref enemy.intro[0], "EnemyMTS1", State.FormationBase.TOP_FORMATION_5, 0, 60, 75);
         CreateEnemy(ref enemy.intro[1], "EnemyMTS1", State.FormationBase.LEFT_FORMATION_3, 0, 60, 75);
-        CreateEnemy(ref enemy.intro[2], "EnemyMTS1", State.FormationBase.LEFT_FORMATION_3, 0, 60, 75);
+        CreateEnemy(ref enemy.intro[2], "EnemyMTS1", State.FormationBase.RIGHT_FORMATION_3, 0, 60, 75);
         CreateEnemy(ref enemy.intro[3], "EnemyMTS2", State.FormationBase.TOP_FORMATION_3, 0, 60, 75);
         CreateEnemy(ref enemy.intro[4], "EnemyMTS2", State.FormationBase.LEFT_SINGLE, 0, 60, 80);
         CreateEnemy(ref enemy.intro[5], "EnemyMTS2", State.FormationBase.RIGHT_SINGLE, 0, 60, 80);
@@ -766,7 +766,9 @@ public class StageManager : MonoBehaviour
         //	Powerup scatter
         for (i = 0; i < powerupScatter; i++)
         {
-            delay = Random.Range(0, enemyCount - 1);
+            do
+                delay = Random.Range(0, enemyCount - 1);
+            while (!spawnList[delay].spawn || spawnList[delay].formation == State.FormationBase.NONE || spawnList[delay].havePowerup);
             spawnList[delay].havePowerup = true;
         }
     }
