@@ -385,7 +385,7 @@ public class Boss : MonoBehaviour {
 					shotState = 1;
 					break;
 				case 1:
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position + CShiftY;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 					tmpAngle -= 23;
@@ -396,30 +396,30 @@ public class Boss : MonoBehaviour {
 				
 			case ShotMode.BALL0_CANON_C:
 				tmpObj = GameObject.Find("EnemyBall0_Canon");
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position + CShiftY;
 				tmpInstance.GetComponent<BulletCanon>().Activate(v3.x, v3.y, 270.0f);
 				break;
 				
 			case ShotMode.BEAM1_STRAIGHT_LR:
 				tmpObj = GameObject.Find("EnemyBeam1");
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position + LRShiftX + LRShiftY;
 				tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, 270.0f);
 				
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position - LRShiftX + LRShiftY;
 				tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, 270.0f);
 				break;
 				
 			case ShotMode.BEAM1_DIRECT_LR:
 				tmpObj = GameObject.Find("EnemyBeam1");
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position + LRShiftX + LRShiftY;
 				tmpAngle = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
 				tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 				
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position - LRShiftX + LRShiftY;
 				tmpAngle = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
 				tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
@@ -427,14 +427,14 @@ public class Boss : MonoBehaviour {
 				
 			case ShotMode.BEAM1_DIRECT_L:
 				tmpObj = GameObject.Find("EnemyBeam1");
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position - LRShiftX + LRShiftY;
 				tmpAngle = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
 				tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 				break;
 			case ShotMode.BEAM1_DIRECT_R:
 				tmpObj = GameObject.Find("EnemyBeam1");
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position + LRShiftX + LRShiftY;
 				tmpAngle = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
 				tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
@@ -442,7 +442,7 @@ public class Boss : MonoBehaviour {
 				
 			case ShotMode.BEAM2_DIRECT_C:
 				tmpObj = GameObject.Find("EnemyBeam2");
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position + CShiftY;
 				tmpAngle = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
 				tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
@@ -450,26 +450,26 @@ public class Boss : MonoBehaviour {
 				
 			case ShotMode.BEAM1_STRAIGHT_L:
 				tmpObj = GameObject.Find("EnemyBeam1");
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position - LRShiftX + LRShiftY;
 				tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, 270.0f);
 				break;
 			case ShotMode.BEAM1_STRAIGHT_R:
 				tmpObj = GameObject.Find("EnemyBeam1");
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position + LRShiftX + LRShiftY;
 				tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, 270.0f);
 				break;
 				
 			case ShotMode.BALL0_CENTER_STRAIGHT:
 				tmpObj = GameObject.Find("EnemyBall0_CW");
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position + CShiftY;
 				tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, 270.0f);
 				break;
 			case ShotMode.BALL1_CENTER_STRAIGHT:
 				tmpObj = GameObject.Find("EnemyBall0_CCW");
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position + CShiftY;
 				tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, 270.0f);
 				break;
@@ -483,7 +483,7 @@ public class Boss : MonoBehaviour {
 					shotState = 1;
 					break;
 				case 1:
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position + CShiftY;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 					tmpAngle -= 16;
@@ -502,7 +502,7 @@ public class Boss : MonoBehaviour {
 					break;
 					
 				case 1:
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position + CShiftY;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 					tmpAngle += 16;
@@ -519,15 +519,15 @@ public class Boss : MonoBehaviour {
 					shotState = 1;
 					break;
 				case 1:
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle - 120);
 					
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle + 120);
 					
@@ -545,15 +545,15 @@ public class Boss : MonoBehaviour {
 					shotState = 1;
 					break;
 				case 1:
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle - 120);
 					
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle + 120);
 					
@@ -573,11 +573,11 @@ public class Boss : MonoBehaviour {
 					shotCount = 0;
 					break;
 				case 1:
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle - 180);
 					
@@ -586,7 +586,7 @@ public class Boss : MonoBehaviour {
 					
 					if(shotCount >= 15) {
 						shotCount = 0;
-						tmpInstance = GameObject.Instantiate(tmpObjB) as GameObject;
+						tmpInstance = GameObject.Instantiate(tmpObjB);
 						v3 = transform.position;
 						a2 = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
 						tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, a2);
@@ -606,11 +606,11 @@ public class Boss : MonoBehaviour {
 					shotCount = 0;
 					break;
 				case 1:
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle - 180);
 					
@@ -619,7 +619,7 @@ public class Boss : MonoBehaviour {
 					
 					if(shotCount >= 16) {
 						shotCount = 0;
-						tmpInstance = GameObject.Instantiate(tmpObjB) as GameObject;
+						tmpInstance = GameObject.Instantiate(tmpObjB);
 						v3 = transform.position;
 						a2 = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
 						tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, a2);
@@ -641,11 +641,11 @@ public class Boss : MonoBehaviour {
 					v3Last = State.playerObject.transform.position;
 					break;
 				case 1:
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position - LRShiftX + LRShiftY;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 					
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position + LRShiftX + LRShiftY;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, 180 - tmpAngle);
 					
@@ -654,7 +654,7 @@ public class Boss : MonoBehaviour {
 					
 					if(shotCount >= 20) {
 						shotCount = 0;
-						tmpInstance = GameObject.Instantiate(tmpObjB) as GameObject;
+						tmpInstance = GameObject.Instantiate(tmpObjB);
 						v3 = transform.position + CShiftY;
 						a2 = (Mathf.Rad2Deg * Mathf.Atan2(v3Last.y - v3.y, v3Last.x - v3.x));
 						tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, a2);
@@ -681,11 +681,11 @@ public class Boss : MonoBehaviour {
 					shotCount = 0;
 					break;
 				case 1:
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position + CShiftY;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 					
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position + CShiftY;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle - 180);
 					
@@ -694,11 +694,11 @@ public class Boss : MonoBehaviour {
 					
 					if(shotCount >= 10) {
 						shotCount = 0;
-						tmpInstance = GameObject.Instantiate(tmpObjB) as GameObject;
+						tmpInstance = GameObject.Instantiate(tmpObjB);
 						v3 = transform.position;
 						a2 = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
 						tmpInstance.GetComponent<BulletCanon>().Activate(v3.x, v3.y, a2-18);
-						tmpInstance = GameObject.Instantiate(tmpObjB) as GameObject;
+						tmpInstance = GameObject.Instantiate(tmpObjB);
 	
 						tmpInstance.GetComponent<BulletCanon>().Activate(v3.x, v3.y, a2+18);
 					}
@@ -717,7 +717,7 @@ public class Boss : MonoBehaviour {
 					shotState = 1;
 					break;
 				case 1:
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position + CShiftY;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 					tmpAngle -= 16;
@@ -736,7 +736,7 @@ public class Boss : MonoBehaviour {
 					break;
 					
 				case 1:
-					tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+					tmpInstance = GameObject.Instantiate(tmpObj);
 					v3 = transform.position + CShiftY;
 					tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, tmpAngle);
 					tmpAngle += 14;
@@ -855,7 +855,7 @@ public class Boss : MonoBehaviour {
 			tmpObj = GameObject.Find("Explosion");
 			displayExplodeTick = 0;
 			for(i = 1; i <= displayExplodeNumberInc; i++) {
-				tmpInstance = GameObject.Instantiate(tmpObj) as GameObject;
+				tmpInstance = GameObject.Instantiate(tmpObj);
 				v3 = transform.position;
 				v3.x += Random.Range(-1.0f, 1.0f) * 150.0f;
 				v3.y += Random.Range(-1.0f, 1.0f) * 70.0f;
@@ -872,7 +872,7 @@ public class Boss : MonoBehaviour {
 			if(!isOnImpact) {
 				isOnImpact = true;
 				GetComponent<CircleCollider2D>().enabled = false;
-				tmpObj = (GameObject)GameObject.Instantiate(GameObject.Find("Explosion"));
+				tmpObj = GameObject.Instantiate(GameObject.Find("Explosion"));
 				tmpObj.GetComponent<Explosion>().Create(transform.position, 3);
 				State.BossIsDead();
 				State.bossNumInArena--;
@@ -884,14 +884,14 @@ public class Boss : MonoBehaviour {
 			else {
 				audioTickdown --;
 
-				tmpObj = (GameObject)GameObject.Instantiate(GameObject.Find("Explosion"));
+				tmpObj = GameObject.Instantiate(GameObject.Find("Explosion"));
 				tmpObj.GetComponent<Explosion>().Create(transform.position, Random.Range(1.0f, 3.0f));
 				
 				if(!audio.isPlaying && audioTickdown <= 0) {
 					State.AddScore(score);
 					State.AddCoin(coin);
 					if(dropPowerup){
-						GameObject obPowerup = (GameObject)GameObject.Instantiate(GameObject.Find("Powerup"));
+						GameObject obPowerup = GameObject.Instantiate(GameObject.Find("Powerup"));
 						obPowerup.GetComponent<PowerupAct>().Create(transform.position.x, transform.position.y);
 					}
 					

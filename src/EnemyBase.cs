@@ -50,13 +50,13 @@ public class EnemyBase : MonoBehaviour {
 		if(hitPoint <= 0.0f) {
 			GetComponent<CircleCollider2D>().enabled = false;
 
-			tmpObj = (GameObject)GameObject.Instantiate(GameObject.Find("Explosion"));
+			tmpObj = GameObject.Instantiate(GameObject.Find("Explosion"));
 			tmpObj.GetComponent<Explosion>().Create(transform.position);
 
 			State.AddScore(score);
 			State.AddCoin(coin);
 			if(dropPowerup) {
-				GameObject obPowerup = (GameObject)GameObject.Instantiate(GameObject.Find("Powerup"));
+				GameObject obPowerup = GameObject.Instantiate(GameObject.Find("Powerup"));
 				obPowerup.GetComponent<PowerupAct>().Create(transform.position.x, transform.position.y);
 			}
 

@@ -28,7 +28,7 @@ public class InputExample : MonoBehaviour
 
     private void spawnPrefabAt(Vector2 position)
     {
-        var ball = Instantiate(Prefab) as GameObject;
+        var ball = Instantiate(Prefab);
         // A depth of 10 places the spawn 10 units in front of the main camera, at the touch's
         // screen point.
         ball.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(position.x, position.y, 10));

@@ -35,7 +35,7 @@ public class PlayerAct : MonoBehaviour
 	//Player HP
 
 	public static float hitPointMax = 150, hitPointLimit = 100, hitPoint = 100;
-	public static int regenerationEach = (int)(30 * 5);
+	public static int regenerationEach = 30 * 5;
 	private int regenerationTick;
 	public static float regenerationValue = 1f;
 
@@ -165,7 +165,7 @@ public class PlayerAct : MonoBehaviour
 
 	void Awake()
 	{
-		textLifeValue = GameObject.Find("TextLifeValue").gameObject;
+		textLifeValue = GameObject.Find("TextLifeValue");
 		powerupCollector = transform.Find("PowerCollector").gameObject;
 		healthBar = GameObject.Find("PlayerHP");
 
@@ -321,11 +321,11 @@ public class PlayerAct : MonoBehaviour
 
 			if (playerLife > 0)
 			{
-				deadCountdown = (int)(explodeSFX.length * 30) * 1 + 60;
+				deadCountdown = (int)(explodeSFX.length * 30) + 60;
 			}
 			else
 			{
-				deadCountdown = (int)(explodeSFX.length * 30) * 1 + (60 + 30);
+				deadCountdown = (int)(explodeSFX.length * 30) + (60 + 30);
 			}
 
 			this.GetComponent<CircleCollider2D>().enabled = false;

@@ -112,7 +112,7 @@ public class ScriptCamDungeon : MonoBehaviour
 			//camera activity setting
 			
 			//if our area ratio is wider than device, we need to rescale
-			needRescale = (dungeonRatio > screenRatio)?true:false;
+			needRescale = dungeonRatio > screenRatio;
 			
 			if (needRescale) {
 				
@@ -144,7 +144,7 @@ public class ScriptCamDungeon : MonoBehaviour
 				
 			} else {
 				
-				float wantedFOV=2*Mathf.Rad2Deg*Mathf.Atan2((0.5f*(float)dungeonAreaHeight),(float)dungeonAreaWidth);
+				float wantedFOV=2*Mathf.Rad2Deg*Mathf.Atan2((0.5f*dungeonAreaHeight),dungeonAreaWidth);
 				
 				GetComponent<Camera>().fieldOfView = wantedFOV;
 				

@@ -22,7 +22,7 @@ public class SeamlessVertical : MonoBehaviour
 		clone.name = gameObject.name + "_clone";
  		clone.AddComponent<SpriteRenderer>();
 		SpriteRenderer c_rend = clone.GetComponent<SpriteRenderer>();
-        c_rend.sprite = Instantiate(GetComponent<SpriteRenderer>().sprite) as Sprite;
+        c_rend.sprite = Instantiate(GetComponent<SpriteRenderer>().sprite);
 		        
         clone.transform.position = gameObject.transform.position;
         v3 = clone.transform.position;

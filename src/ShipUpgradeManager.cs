@@ -107,7 +107,7 @@ public class ShipUpgradeManager : MonoBehaviour {
                 break;
             }
         }
-        GameObject item = (GameObject)Instantiate(itemTemplate);
+        GameObject item = Instantiate(itemTemplate);
         item.transform.position = v3;
         v3.y -= gap;
         item.transform.SetParent(canvas.transform);
@@ -146,7 +146,7 @@ public class ShipUpgradeManager : MonoBehaviour {
                 break;
             }
         }
-        item = (GameObject)Instantiate(itemTemplate);
+        item = Instantiate(itemTemplate);
         item.transform.position = v3;
         v3.y -= gap;
         item.transform.SetParent(canvas.transform);

@@ -516,8 +516,8 @@ public class StageManager : MonoBehaviour
         int m = 0;
 
         int n = 0;
-        float intensity = (float)stageFirstEnemyNumber;
-        float level = (float)stageFirstBossNumber;
+        float intensity = stageFirstEnemyNumber;
+        float level = stageFirstBossNumber;
         float rank = 0.27f;
 
         int delay = 0;

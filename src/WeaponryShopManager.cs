@@ -84,7 +84,7 @@ public class WeaponryShopManager : MonoBehaviour {
 	
 	public static void CreateStoreItem(){
 		for(int i=0;i<Configs.shipConfig[currentShipIndex].storeItem.weaponList.Length;i++){
-			GameObject item = Object.Instantiate(itemTemplate) as GameObject;
+			GameObject item = Object.Instantiate(itemTemplate);
 			item.transform.position = v3;
 			// v3 is shared static state, so each row is placed one gap below the one before it.
 			v3.y = v3.y - gap;

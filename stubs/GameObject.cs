@@ -43,11 +43,6 @@ namespace UnityEngine
 			get { return ownTransform; }
 		}
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
-
 		public string tag
 		{
 			get { return ownTag; }
