@@ -5,9 +5,7 @@ public class AndroidInfo {
     public static string GetSerial() {
         try {
             var buildClass = new AndroidJavaObject("android.os.Build");
-            string serialString = buildClass.GetStatic<string>("SERIAL");
-        
-            return serialString;
+            return buildClass.GetStatic<string>("SERIAL");
         } catch {
             return "Not Android";
         }

@@ -205,7 +205,7 @@ public class Configs
                     temp.titleColor = new Color(0f, 0.57f, 1f, 0.67f);
                     sc.storeItem.healthUpgrade[0] = temp;
 
-                    sc.storeItem.healthUpgrade[1] = new StoreItem(); ;
+                    sc.storeItem.healthUpgrade[1] = new StoreItem();
                     temp = sc.storeItem.healthUpgrade[1];
                     temp.name = "Health Lv.2";
                     temp.description = "+20 points HP";
@@ -225,7 +225,7 @@ public class Configs
                     temp.titleColor = new Color(0f, 0.57f, 1f, 0.67f);
                     sc.storeItem.healthUpgrade[2] = temp;
 
-                    sc.storeItem.healthUpgrade[3] = new StoreItem(); ;
+                    sc.storeItem.healthUpgrade[3] = new StoreItem();
                     temp = sc.storeItem.healthUpgrade[2];
                     temp.name = "Health Lv.4";
                     temp.description = "+40 points HP";
@@ -420,20 +420,9 @@ public class Configs
 
         
 
-        int i_;
-        ShipConfig tempship;
-
-        i_ = 0;
-        tempship = shipConfig[i_];
-        tempship.storeItem.weaponList[0] = shipWeaponList[2];
-
-		i_ = 1;
-        tempship = shipConfig[i_];
-        tempship.storeItem.weaponList[0] = shipWeaponList[5];
-
-        i_ = 2;
-        tempship = shipConfig[i_];
-        tempship.storeItem.weaponList[0] = shipWeaponList[6];
+        shipConfig[0].storeItem.weaponList[0] = shipWeaponList[2];
+        shipConfig[1].storeItem.weaponList[0] = shipWeaponList[5];
+        shipConfig[2].storeItem.weaponList[0] = shipWeaponList[6];
 
         LoadInventory();
         LoadConfiguration();

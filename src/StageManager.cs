@@ -97,8 +97,7 @@ public class StageManager : MonoBehaviour
 
         if (!stageEnd)
         {
-            b = ManageSpawn();
-            if (!b)
+            if (!ManageSpawn())
                 stageEnd = true;
         }
     }
@@ -525,14 +524,12 @@ public class StageManager : MonoBehaviour
         int delaySequence = 0;
         int j = 0;
 
-        intensity = stageFirstEnemyNumber;
-
         while (j <= stageSwarmMax)
         {
             //	Busy
             k = Mathf.Max((int)(0.35f * intensity), 1);
-            m = Mathf.Max(new int[] { (int)(0.35f * intensity) });
-            n = Mathf.Max(new int[] { (int)(0.3f * intensity) });
+            m = (int)(0.35f * intensity);
+            n = (int)(0.3f * intensity);
 
             int bossNum = (int)level;
             int rankI = (int)rank;
@@ -818,7 +815,7 @@ public class StageManager : MonoBehaviour
 
     public EnemyConfig.SpawnInfo[] spawnList = new EnemyConfig.SpawnInfo[ENEMY_NUMBER];
 
-    bool b, stageEnd;
+    bool stageEnd;
     int tickdown, spawnIndex;
     EnemyConfig.SpawnInfo spawnObject;
     int i, ii, m;

@@ -44,24 +44,6 @@ namespace UnityEngine
 			return a > b ? a : b;
 		}
 
-		// The largest of the values, or 0 when there are none.
-		public static int Max(params int[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0;
-			}
-			int m = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] > m)
-				{
-					m = values[i];
-				}
-			}
-			return m;
-		}
-
 		internal static float Clamp01(float value)
 		{
 			return value < 0f ? 0f : value > 1f ? 1f : value;
