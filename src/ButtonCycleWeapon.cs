@@ -6,8 +6,8 @@ public class ButtonCycleWeapon : MonoBehaviour {
 		if(fromObject.tag == "GameController"){
 			int x=PlayerAct.weaponSlot[PlayerAct.weaponSlotIndex];
 			x++;
-			if(x>7){
-				x=0;
+			if(x>PlayerAct.WEAPON_SECRET){
+				x=PlayerAct.WEAPON_NONE;
 			}
 			PlayerAct.weaponSlot[PlayerAct.weaponSlotIndex]=x;
 		}

@@ -64,8 +64,8 @@ public class Configs
 		tempship.available = true;
 		tempship.name = "Attacker";
         tempship.description = "Fast ship, high technology attack weapon and has 1 free life";
-		tempship.weapon0 = 3;
-		tempship.weapon1 = 0;
+		tempship.weapon0 = PlayerAct.WEAPON_LASER;
+		tempship.weapon1 = PlayerAct.WEAPON_NONE;
 		tempship.healthBase = 100;
 		tempship.healthAddition = 0;
 		tempship.regenerationBase = 1;
@@ -82,8 +82,8 @@ public class Configs
 		tempship.available = false;
 		tempship.name = "Supporter";
         tempship.description = "Have an ability to x2 points that got.";
-		tempship.weapon0 = 4;
-		tempship.weapon1 = 0;
+		tempship.weapon0 = PlayerAct.WEAPON_CANON;
+		tempship.weapon1 = PlayerAct.WEAPON_NONE;
 		tempship.healthBase = 110;
 		tempship.healthAddition = 0;
 		tempship.regenerationBase = 1;
@@ -100,8 +100,8 @@ public class Configs
 		tempship.available = false;
 		tempship.name = "Defender";
         tempship.description = "Good in defense and high technology defense weapon.";
-		tempship.weapon0 = 1;
-		tempship.weapon1 = 0;
+		tempship.weapon0 = PlayerAct.WEAPON_BLASTER;
+		tempship.weapon1 = PlayerAct.WEAPON_NONE;
 		tempship.healthBase = 130;
 		tempship.healthAddition = 0;
 		tempship.regenerationBase = 1;
@@ -420,9 +420,9 @@ public class Configs
 
         
 
-        shipConfig[0].storeItem.weaponList[0] = shipWeaponList[2];
-        shipConfig[1].storeItem.weaponList[0] = shipWeaponList[5];
-        shipConfig[2].storeItem.weaponList[0] = shipWeaponList[6];
+        shipConfig[0].storeItem.weaponList[0] = shipWeaponList[PlayerAct.WEAPON_DIAMOND];
+        shipConfig[1].storeItem.weaponList[0] = shipWeaponList[PlayerAct.WEAPON_LAUNCHER];
+        shipConfig[2].storeItem.weaponList[0] = shipWeaponList[PlayerAct.WEAPON_BEAM];
 
         LoadInventory();
         LoadConfiguration();

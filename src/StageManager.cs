@@ -19,7 +19,7 @@ public class StageManager : MonoBehaviour
 
         PlayerAct.playerLife = Configs.playerLife;
 
-        if (Configs.shipSelectedIndex == 0)
+        if (Configs.shipSelectedIndex == PlayerAct.PLAYER_ATTACKER)
             PlayerAct.playerLife++;
 
         audio = GetComponent<AudioSource>();
@@ -53,8 +53,8 @@ public class StageManager : MonoBehaviour
         }
         else
         {
-            if (Configs.shipConfig[Configs.shipSelectedIndex].weapon1 == 0)
-                PlayerAct.weaponSlot[1] = 7;
+            if (Configs.shipConfig[Configs.shipSelectedIndex].weapon1 == PlayerAct.WEAPON_NONE)
+                PlayerAct.weaponSlot[1] = PlayerAct.WEAPON_SECRET;
             else
                 PlayerAct.weaponSlot[1] = Configs.shipConfig[Configs.shipSelectedIndex].weapon1;
         }
@@ -62,7 +62,7 @@ public class StageManager : MonoBehaviour
         PlayerAct.hitPoint = Configs.shipConfig[Configs.shipSelectedIndex].healthBase + Configs.shipConfig[Configs.shipSelectedIndex].healthAddition;
         PlayerAct.hitPointLimit = PlayerAct.hitPoint;
 
-        if (PlayerAct.weaponSlot[0] == 0 | PlayerAct.weaponSlot[1] == 0)
+        if (PlayerAct.weaponSlot[0] == PlayerAct.WEAPON_NONE | PlayerAct.weaponSlot[1] == PlayerAct.WEAPON_NONE)
         {
             slider = GameObject.Find("SliderBase");
             slider.SetActive(false);
@@ -72,7 +72,7 @@ public class StageManager : MonoBehaviour
 
         PlayerAct.regenerationValue = Configs.shipConfig[Configs.shipSelectedIndex].regenerationBase + Configs.shipConfig[Configs.shipSelectedIndex].regenerationAddition;
 
-        if (PlayerAct.weaponSlot[1] == 7)
+        if (PlayerAct.weaponSlot[1] == PlayerAct.WEAPON_SECRET)
         {
             PlayerAct.regenerationValue *= 2;
             PlayerAct.regenerationEach = 12;

@@ -434,9 +434,9 @@ public class State : MonoBehaviour
 	//Score control
 	public static void AddScore(long value){
 		nowScore+=value;
-		// Ship 1 gets each value twice; AddScore(1000) adds 2000, and scoreText must be set before
-		// the first call.
-		if(Configs.shipSelectedIndex==1){
+		// The Supporter gets each value twice; AddScore(1000) adds 2000, and scoreText must be set
+		// before the first call.
+		if(Configs.shipSelectedIndex==PlayerAct.PLAYER_SUPPORTER){
 			nowScore+=value;
 		}
 		scoreText.text="Score: "+nowScore.ToString();
