@@ -504,17 +504,17 @@ public class StageManager : MonoBehaviour
     void CreateStage()
     {
         int index = 0;
-        float factorLevel;
+        float lastIndex;
 
         //	Level 0
         CreateEnemy(ref spawnList[index], string.Empty, State.FormationBase.LEFT_SINGLE, 75, 0, 0);
         index++;
 
-        int k = 0;
-        int ii = 0;
-        int m = 0;
+        int introCount = 0;
+        int entryIndex = 0;
+        int middleCount = 0;
 
-        int n = 0;
+        int hordeCount = 0;
         float intensity = stageFirstEnemyNumber;
         float level = stageFirstBossNumber;
         float rank = 0.27f;
@@ -527,9 +527,9 @@ public class StageManager : MonoBehaviour
         while (j <= stageSwarmMax)
         {
             //	Busy
-            k = Mathf.Max((int)(0.35f * intensity), 1);
-            m = (int)(0.35f * intensity);
-            n = (int)(0.3f * intensity);
+            introCount = Mathf.Max((int)(0.35f * intensity), 1);
+            middleCount = (int)(0.35f * intensity);
+            hordeCount = (int)(0.3f * intensity);
 
             int bossNum = (int)level;
             int rankI = (int)rank;
@@ -538,13 +538,13 @@ public class StageManager : MonoBehaviour
                 rankI = enemyList.Length - 1;
 
             EnemyRankList rankList = enemyList[rankI];
-            factorLevel = rankList.intro.Length - 1;
+            lastIndex = rankList.intro.Length - 1;
 
-            for (i = 0; i < k; i++)
+            for (i = 0; i < introCount; i++)
             {
-                factorLevel = rankList.intro.Length - 1;
-                ii = (int)(Random.value * factorLevel + 0.45f);
-                EnemyConfig.SpawnInfo spawnInfo = rankList.intro[ii];
+                lastIndex = rankList.intro.Length - 1;
+                entryIndex = (int)(Random.value * lastIndex + 0.45f);
+                EnemyConfig.SpawnInfo spawnInfo = rankList.intro[entryIndex];
                 delay = Random.Range(spawnInfo.delayMin, spawnInfo.delayMax);
                 addDelay += delay;
                 delaySequence++;
@@ -563,12 +563,12 @@ public class StageManager : MonoBehaviour
             CreateEnemy(ref spawnList[index], string.Empty, State.FormationBase.NONE, 60, 0, 0);
             index++;
 
-            factorLevel = rankList.middle.Length - 1;
+            lastIndex = rankList.middle.Length - 1;
 
-            for (i = 0; i < m; i++)
+            for (i = 0; i < middleCount; i++)
             {
-                ii = (int)(Random.value * factorLevel + 0.45f);
-                EnemyConfig.SpawnInfo spawnInfo = rankList.middle[ii];
+                entryIndex = (int)(Random.value * lastIndex + 0.45f);
+                EnemyConfig.SpawnInfo spawnInfo = rankList.middle[entryIndex];
                 delay = Random.Range(spawnInfo.delayMin, spawnInfo.delayMax);
                 addDelay += delay;
                 delaySequence++;
@@ -586,12 +586,12 @@ public class StageManager : MonoBehaviour
             CreateEnemy(ref spawnList[index], string.Empty, State.FormationBase.NONE, 60, 0, 0);
             index++;
 
-            factorLevel = rankList.horde.Length - 1;
+            lastIndex = rankList.horde.Length - 1;
 
-            for (i = 0; i < n; i++)
+            for (i = 0; i < hordeCount; i++)
             {
-                ii = (int)(Random.value * factorLevel + 0.45f);
-                EnemyConfig.SpawnInfo spawnInfo = rankList.horde[ii];
+                entryIndex = (int)(Random.value * lastIndex + 0.45f);
+                EnemyConfig.SpawnInfo spawnInfo = rankList.horde[entryIndex];
                 delay = Random.Range(spawnInfo.delayMin, spawnInfo.delayMax);
                 addDelay += delay;
                 delaySequence++;
@@ -623,14 +623,14 @@ public class StageManager : MonoBehaviour
                         index++;
                         break;
                     case 1://Respite
-                        factorLevel = rankList.intro.Length - 1;
-                        int t = (int)(0.5f * k) + 1;
-                        ii = 0;
+                        lastIndex = rankList.intro.Length - 1;
+                        int waveSize = (int)(0.5f * introCount) + 1;
+                        entryIndex = 0;
 
-                        for (int g = 0; g < t; g++)
+                        for (int g = 0; g < waveSize; g++)
                         {
-                            ii = (int)(Random.value * factorLevel + 0.45f);
-                            spawn = rankList.intro[ii];
+                            entryIndex = (int)(Random.value * lastIndex + 0.45f);
+                            spawn = rankList.intro[entryIndex];
                             delay = Random.Range(spawn.delayMin, spawn.delayMax);
                             addDelay += delay;
                             delaySequence++;
@@ -648,11 +648,11 @@ public class StageManager : MonoBehaviour
                         CreateEnemy(ref spawnList[index], string.Empty, State.FormationBase.NONE, 45, 0, 0);
                         index++;
 
-                        ii = i;
-                        if (ii >= rankList.boss.Length)
-                            ii = rankList.boss.Length - 1;
+                        entryIndex = i;
+                        if (entryIndex >= rankList.boss.Length)
+                            entryIndex = rankList.boss.Length - 1;
 
-                        spawn = rankList.boss[ii];
+                        spawn = rankList.boss[entryIndex];
                         delay = Random.Range(spawn.delayMin, spawn.delayMax);
                         CreateEnemy(ref spawnList[index], spawn.name, spawn.formation, delay, 0, 0);
                         index++;
@@ -661,14 +661,14 @@ public class StageManager : MonoBehaviour
                         index++;
                         break;
                     case 2:
-                        factorLevel = rankList.middle.Length - 1;
-                        t = (int)(0.5f * m) + 1;
-                        ii = 0;
+                        lastIndex = rankList.middle.Length - 1;
+                        waveSize = (int)(0.5f * middleCount) + 1;
+                        entryIndex = 0;
 
-                        for (int g = 0; g < t; g++)
+                        for (int g = 0; g < waveSize; g++)
                         {
-                            ii = (int)(Random.value * factorLevel + 0.45f);
-                            spawn = rankList.middle[ii];
+                            entryIndex = (int)(Random.value * lastIndex + 0.45f);
+                            spawn = rankList.middle[entryIndex];
                             delay = Random.Range(spawn.delayMin, spawn.delayMax);
                             addDelay += delay;
                             delaySequence++;
@@ -686,11 +686,11 @@ public class StageManager : MonoBehaviour
                         CreateEnemy(ref spawnList[index], string.Empty, State.FormationBase.NONE, 45, 0, 0);
                         index++;
 
-                        ii = i;
-                        if (ii >= rankList.boss.Length)
-                            ii = rankList.boss.Length - 1;
+                        entryIndex = i;
+                        if (entryIndex >= rankList.boss.Length)
+                            entryIndex = rankList.boss.Length - 1;
 
-                        spawn = rankList.boss[ii];
+                        spawn = rankList.boss[entryIndex];
                         delay = Random.Range(spawn.delayMin, spawn.delayMax);
                         CreateEnemy(ref spawnList[index], spawn.name, spawn.formation, delay, 0, 0);
                         index++;
@@ -699,14 +699,14 @@ public class StageManager : MonoBehaviour
                         index++;
                         break;
                     default:
-                        factorLevel = rankList.horde.Length - 1;
-                        t = (int)(0.5f * n) + 1;
-                        ii = 0;
+                        lastIndex = rankList.horde.Length - 1;
+                        waveSize = (int)(0.5f * hordeCount) + 1;
+                        entryIndex = 0;
 
-                        for (int g = 0; g < t; g++)
+                        for (int g = 0; g < waveSize; g++)
                         {
-                            ii = (int)(Random.value * factorLevel + 0.45f);
-                            spawn = rankList.horde[ii];
+                            entryIndex = (int)(Random.value * lastIndex + 0.45f);
+                            spawn = rankList.horde[entryIndex];
                             delay = Random.Range(spawn.delayMin, spawn.delayMax);
                             addDelay += delay;
                             delaySequence++;
@@ -724,11 +724,11 @@ public class StageManager : MonoBehaviour
                         CreateEnemy(ref spawnList[index], string.Empty, State.FormationBase.NONE, 45, 0, 0);
                         index++;
 
-                        ii = i;
-                        if (ii >= rankList.boss.Length)
-                            ii = rankList.boss.Length - 1;
+                        entryIndex = i;
+                        if (entryIndex >= rankList.boss.Length)
+                            entryIndex = rankList.boss.Length - 1;
 
-                        spawn = rankList.boss[ii];
+                        spawn = rankList.boss[entryIndex];
                         delay = Random.Range(spawn.delayMin, spawn.delayMax);
                         CreateEnemy(ref spawnList[index], spawn.name, spawn.formation, delay, 0, 0);
                         index++;
