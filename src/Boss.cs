@@ -105,7 +105,7 @@ public class Boss : MonoBehaviour {
 	private Vector3 v3 = new Vector3();
 	private Vector3 v3Last = new Vector3();
 	private float tmpAngle;
-	private float a2;
+	private float aimAngle;
 	private int shotState = 0;
 	private int shotCount = 0;
 	
@@ -588,8 +588,8 @@ public class Boss : MonoBehaviour {
 						shotCount = 0;
 						tmpInstance = GameObject.Instantiate(tmpObjB);
 						v3 = transform.position;
-						a2 = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
-						tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, a2);
+						aimAngle = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
+						tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, aimAngle);
 					}
 					
 					break;
@@ -621,8 +621,8 @@ public class Boss : MonoBehaviour {
 						shotCount = 0;
 						tmpInstance = GameObject.Instantiate(tmpObjB);
 						v3 = transform.position;
-						a2 = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
-						tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, a2);
+						aimAngle = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
+						tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, aimAngle);
 					}
 					
 					break;
@@ -656,8 +656,8 @@ public class Boss : MonoBehaviour {
 						shotCount = 0;
 						tmpInstance = GameObject.Instantiate(tmpObjB);
 						v3 = transform.position + CShiftY;
-						a2 = (Mathf.Rad2Deg * Mathf.Atan2(v3Last.y - v3.y, v3Last.x - v3.x));
-						tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, a2);
+						aimAngle = (Mathf.Rad2Deg * Mathf.Atan2(v3Last.y - v3.y, v3Last.x - v3.x));
+						tmpInstance.GetComponent<EnemyBulletBase>().Activate(v3.x, v3.y, aimAngle);
 
 						v3Last = State.playerObject.transform.position;
 						
@@ -696,11 +696,11 @@ public class Boss : MonoBehaviour {
 						shotCount = 0;
 						tmpInstance = GameObject.Instantiate(tmpObjB);
 						v3 = transform.position;
-						a2 = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
-						tmpInstance.GetComponent<BulletCanon>().Activate(v3.x, v3.y, a2-18);
+						aimAngle = (Mathf.Rad2Deg * Mathf.Atan2(State.playerObject.transform.position.y - v3.y, State.playerObject.transform.position.x - v3.x));
+						tmpInstance.GetComponent<BulletCanon>().Activate(v3.x, v3.y, aimAngle-18);
 						tmpInstance = GameObject.Instantiate(tmpObjB);
 	
-						tmpInstance.GetComponent<BulletCanon>().Activate(v3.x, v3.y, a2+18);
+						tmpInstance.GetComponent<BulletCanon>().Activate(v3.x, v3.y, aimAngle+18);
 					}
 					
 					break;
@@ -847,8 +847,8 @@ public class Boss : MonoBehaviour {
 		destructTick ++;
 		Random.seed = State.randomSeedNum + destructTick;
 		
-		float speed = 10.0f;
-		transform.position = lastPosHitted + xyOne * Random.Range(-1.0f, 1.0f) * speed;
+		float shakeDistance = 10.0f;
+		transform.position = lastPosHitted + xyOne * Random.Range(-1.0f, 1.0f) * shakeDistance;
 		
 		displayExplodeTick ++;
 		if(displayExplodeTick >= displayExplodeEach) {

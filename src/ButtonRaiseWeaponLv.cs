@@ -4,9 +4,9 @@ public class ButtonRaiseWeaponLv : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D fromObject){
 		if(fromObject.tag == "GameController"){
-			int x = GameObject.Find ("Player").GetComponent<PlayerAct>().playerWeaponLevel;
-			x++;
-			GameObject.Find ("Player").GetComponent<PlayerAct>().playerWeaponLevel=x;
+			int level = GameObject.Find ("Player").GetComponent<PlayerAct>().playerWeaponLevel;
+			level++;
+			GameObject.Find ("Player").GetComponent<PlayerAct>().playerWeaponLevel=level;
 		}
 	}
 }

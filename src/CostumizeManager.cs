@@ -44,65 +44,65 @@ public class CostumizeManager : MonoBehaviour
 
 	public void RefreshDisplay()
 	{
-		int i, ishs;
-		string ishss;
-		Configs.ShipConfig _scfg;
+		int i, shipCount;
+		string indexText;
+		Configs.ShipConfig ship;
 
-		ishs = 3;
+		shipCount = 3;
 
-		for (i = 0; i < ishs; i++)
+		for (i = 0; i < shipCount; i++)
 		{
 
-			ishss = i.ToString ();
-			_scfg = Configs.shipConfig[i];
+			indexText = i.ToString ();
+			ship = Configs.shipConfig[i];
 
-			if (_scfg.available)
+			if (ship.available)
 			{
 				if (i == Configs.shipSelectedIndex)
 				{
-					GameObject.Find ("ship_" + ishss).GetComponent<SpriteRenderer>().color = shipAvailableColor;
+					GameObject.Find ("ship_" + indexText).GetComponent<SpriteRenderer>().color = shipAvailableColor;
 
-					GameObject.Find ("TextShip_" + ishss).GetComponent<UnityEngine.UI.Text>().text = _scfg.name;
-					GameObject.Find ("TextShip_" + ishss).GetComponent<UnityEngine.UI.Text>().color = shipSelectedTextColor;
+					GameObject.Find ("TextShip_" + indexText).GetComponent<UnityEngine.UI.Text>().text = ship.name;
+					GameObject.Find ("TextShip_" + indexText).GetComponent<UnityEngine.UI.Text>().color = shipSelectedTextColor;
 					
-					GameObject.Find ("small_box_" + ishss).GetComponent<SpriteRenderer>().color = boxSelectedColor;
+					GameObject.Find ("small_box_" + indexText).GetComponent<SpriteRenderer>().color = boxSelectedColor;
 
-					GameObject.Find ("TextWeaponName0").GetComponent<UnityEngine.UI.Text>().text = weaponName[_scfg.weapon0];
-					GameObject.Find ("TextWeaponName1").GetComponent<UnityEngine.UI.Text>().text = weaponName[_scfg.weapon1];
+					GameObject.Find ("TextWeaponName0").GetComponent<UnityEngine.UI.Text>().text = weaponName[ship.weapon0];
+					GameObject.Find ("TextWeaponName1").GetComponent<UnityEngine.UI.Text>().text = weaponName[ship.weapon1];
 
-					if (_scfg.healthAddition == 0)
-						GameObject.Find ("TextHealthValue").GetComponent<UnityEngine.UI.Text>().text = _scfg.healthBase.ToString();
+					if (ship.healthAddition == 0)
+						GameObject.Find ("TextHealthValue").GetComponent<UnityEngine.UI.Text>().text = ship.healthBase.ToString();
 					else
-						GameObject.Find ("TextHealthValue").GetComponent<UnityEngine.UI.Text>().text = _scfg.healthBase.ToString()
-							+"+" + _scfg.healthAddition.ToString ();
+						GameObject.Find ("TextHealthValue").GetComponent<UnityEngine.UI.Text>().text = ship.healthBase.ToString()
+							+"+" + ship.healthAddition.ToString ();
 
-					if (_scfg.regenerationAddition == 0)
-						GameObject.Find ("TextRegenValue").GetComponent<UnityEngine.UI.Text>().text = _scfg.regenerationBase.ToString()
-							+" HP / "+_scfg.regenerationEach.ToString ()+" sec";
+					if (ship.regenerationAddition == 0)
+						GameObject.Find ("TextRegenValue").GetComponent<UnityEngine.UI.Text>().text = ship.regenerationBase.ToString()
+							+" HP / "+ship.regenerationEach.ToString ()+" sec";
 					else
-						GameObject.Find ("TextRegenValue").GetComponent<UnityEngine.UI.Text>().text = _scfg.regenerationBase.ToString()
-							+"+" + _scfg.regenerationAddition.ToString ()+" HP / "+_scfg.regenerationEach.ToString ()+" sec";
+						GameObject.Find ("TextRegenValue").GetComponent<UnityEngine.UI.Text>().text = ship.regenerationBase.ToString()
+							+"+" + ship.regenerationAddition.ToString ()+" HP / "+ship.regenerationEach.ToString ()+" sec";
 
-					GameObject.Find ("TextShipInfo").GetComponent<UnityEngine.UI.Text>().text = _scfg.description;
+					GameObject.Find ("TextShipInfo").GetComponent<UnityEngine.UI.Text>().text = ship.description;
 				}
 				else
 				{
-					GameObject.Find ("ship_" + ishss).GetComponent<SpriteRenderer>().color = shipNotSelectedColor;
+					GameObject.Find ("ship_" + indexText).GetComponent<SpriteRenderer>().color = shipNotSelectedColor;
 
-					GameObject.Find ("TextShip_" + ishss).GetComponent<UnityEngine.UI.Text>().text = _scfg.name;
-					GameObject.Find ("TextShip_" + ishss).GetComponent<UnityEngine.UI.Text>().color = shipUnavailableTextColor;
+					GameObject.Find ("TextShip_" + indexText).GetComponent<UnityEngine.UI.Text>().text = ship.name;
+					GameObject.Find ("TextShip_" + indexText).GetComponent<UnityEngine.UI.Text>().color = shipUnavailableTextColor;
 
-					GameObject.Find ("small_box_" + ishss).GetComponent<SpriteRenderer>().color = boxNotSelectedColor;
+					GameObject.Find ("small_box_" + indexText).GetComponent<SpriteRenderer>().color = boxNotSelectedColor;
 				}
 			}
 			else
 			{
-				GameObject.Find ("ship_" + ishss).GetComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 0.5f);
+				GameObject.Find ("ship_" + indexText).GetComponent<SpriteRenderer>().color = new Color(0f, 0f, 0f, 0.5f);
 
-				GameObject.Find ("TextShip_" + ishss).GetComponent<UnityEngine.UI.Text>().text = "Unavailable";
-				GameObject.Find ("TextShip_" + ishss).GetComponent<UnityEngine.UI.Text>().color = shipUnavailableTextColor;
+				GameObject.Find ("TextShip_" + indexText).GetComponent<UnityEngine.UI.Text>().text = "Unavailable";
+				GameObject.Find ("TextShip_" + indexText).GetComponent<UnityEngine.UI.Text>().color = shipUnavailableTextColor;
 
-				GameObject.Find ("small_box_" + ishss).GetComponent<SpriteRenderer>().color = boxNotSelectedColor;
+				GameObject.Find ("small_box_" + indexText).GetComponent<SpriteRenderer>().color = boxNotSelectedColor;
 			}
 		}
 	}

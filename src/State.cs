@@ -24,7 +24,7 @@ public class State : MonoBehaviour
 
 	//variable for inspector menu
 	
-	public static int enemyToGenerateIdx = -1;//Int enemyToGenerateIdx
+	public static int enemyToGenerateIdx = -1;
 	public static string enemyToGenerate = "BossMini";
 	
 	
@@ -47,7 +47,7 @@ public class State : MonoBehaviour
 		END //10
 	}
 	
-	public static int formationIdx = 1; // int formationIdx
+	public static int formationIdx = 1;
 	
 	public static string[] formationString = {"NONE",
 											"TOP_SINGLE",
@@ -72,7 +72,7 @@ public class State : MonoBehaviour
 	/// 10 more, then 3 again.
 	/// </summary>
 	public static int[] bgCycleBossDeadCount = new int[3]{3,7,10}; //must have same size to sprite
-	public static int byCycleIndex=0;
+	public static int bgCycleIndex=0;
 	
 	
 	//formation based dynamic generating
@@ -418,12 +418,12 @@ public class State : MonoBehaviour
 		// On reaching the step's count, the counter resets, the step index wraps, and both layers
 		// start a fade.
 		bossDieCount++;
-		if (bossDieCount >= bgCycleBossDeadCount [byCycleIndex]) {
+		if (bossDieCount >= bgCycleBossDeadCount [bgCycleIndex]) {
 			bossDieCount=0;
 
-			byCycleIndex++;
-			if (byCycleIndex >= bgCycleBossDeadCount.Length) {
-				byCycleIndex=0;
+			bgCycleIndex++;
+			if (bgCycleIndex >= bgCycleBossDeadCount.Length) {
+				bgCycleIndex=0;
 			}
 			GameObject.Find("Terrain").GetComponent<SeamlessVerticalMulti>().CycleBackground();
 			GameObject.Find("Cloud").GetComponent<SeamlessVerticalMulti>().CycleBackground();
