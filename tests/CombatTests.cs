@@ -1,5 +1,5 @@
 /*
- * Jobs 13-17 on the Stage scene: bosses, damage with death, continue and game over, the shield,
+ * On the Stage scene: bosses, damage with death, continue and game over, the shield,
  * pause and resume, leaving or retrying a stage; then the rules they rest on.
  */
 using System.IO;
@@ -48,10 +48,10 @@ public class CombatTests : GameTest
 		return Find<Boss>(name + "(Clone)");
 	}
 
-	// ---- one test a job ----
+	// ---- one test each ----
 
 	[Fact]
-	public void Job13_Boss_flies_in_shoots_and_explodes_into_score_and_a_coin()
+	public void Boss_flies_in_shoots_and_explodes_into_score_and_a_coin()
 	{
 		StartStage(1);
 		Boss boss = SpawnBoss("Boss1");
@@ -71,7 +71,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void Job14_Hits_cost_hit_points_regeneration_refills_and_death_offers_a_continue()
+	public void Hits_cost_hit_points_regeneration_refills_and_death_offers_a_continue()
 	{
 		StartStage();
 		HitPlayer();
@@ -100,7 +100,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void Job15_Touching_the_shield_button_shields_the_ship()
+	public void Touching_the_shield_button_shields_the_ship()
 	{
 		StartStage();
 		Run("touch 1 970 140", "frames 1");
@@ -115,7 +115,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void Job16_Pause_stops_the_game_and_resume_goes_on()
+	public void Pause_stops_the_game_and_resume_goes_on()
 	{
 		StartStage(20);
 		Run("click PauseButton");
@@ -133,7 +133,7 @@ public class CombatTests : GameTest
 	}
 
 	[Fact]
-	public void Job17_Exit_from_pause_asks_then_credits_the_round_and_returns_to_the_menu()
+	public void Exit_from_pause_asks_then_credits_the_round_and_returns_to_the_menu()
 	{
 		StartStage(20);
 		State.nowScore = 40;

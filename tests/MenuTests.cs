@@ -1,5 +1,5 @@
 /*
- * Jobs 1-7: save and load, menu music, the secret weapon toggle, quit, the hangar, the upgrade
+ * Save and load, menu music, the secret weapon toggle, quit, the hangar, the upgrade
  * shop and the weaponry shop, then the rules they rest on.
  */
 using System.IO;
@@ -37,10 +37,10 @@ public class MenuTests : GameTest
 		Frames(1);
 	}
 
-	// ---- one test a job ----
+	// ---- one test each ----
 
 	[Fact]
-	public void Job01_Save_and_load_progress_keeps_points_across_a_restart()
+	public void Save_and_load_progress_keeps_points_across_a_restart()
 	{
 		Load("Customize");
 		Frames(1);
@@ -57,7 +57,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job02_Menu_music_is_kept_across_scenes_once_and_follows_the_option()
+	public void Menu_music_is_kept_across_scenes_once_and_follows_the_option()
 	{
 		Load("MainMenu");
 		Frames(1);
@@ -86,7 +86,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job03_Secret_toggles_on_every_23rd_press_and_arms_slot_1()
+	public void Secret_toggles_on_every_23rd_press_and_arms_slot_1()
 	{
 		Load("MainMenu");
 		Frames(1);
@@ -108,7 +108,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job04_Quit_waits_for_the_curtain_then_drops_the_music_and_quits()
+	public void Quit_waits_for_the_curtain_then_drops_the_music_and_quits()
 	{
 		Load("MainMenu");
 		Frames(1);
@@ -122,7 +122,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job05_Hangar_shows_ships_and_switches_to_an_available_one()
+	public void Hangar_shows_ships_and_switches_to_an_available_one()
 	{
 		Configs.CreateDefaultConfiguration();
 		Configs.shipConfig[2].available = true;
@@ -148,7 +148,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job06_Upgrade_shop_sells_the_next_health_upgrade()
+	public void Upgrade_shop_sells_the_next_health_upgrade()
 	{
 		Configs.CreateDefaultConfiguration();
 		Configs.point = 8000;
@@ -175,7 +175,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void Job07_Weaponry_shop_sells_the_ships_store_weapon()
+	public void Weaponry_shop_sells_the_ships_store_weapon()
 	{
 		Configs.CreateDefaultConfiguration();
 		Configs.point = 70000;

@@ -1,5 +1,5 @@
 /*
- * Jobs 8-12: stage start, enemy waves, steering, shooting and combat, through the example's Stage
+ * Stage start, enemy waves, steering, shooting and combat, through the example's Stage
  * scene; then the rules they rest on (formations, level and win entries, background cycle, the
  * secret weapon's slot, ship profiles, each weapon's bullets and level cap, kills).
  */
@@ -28,7 +28,7 @@ public class StageTests : GameTest
 		.GroupBy(o => o.name.Replace("(Clone)", "")).OrderBy(g => g.Key).Select(g => g.Key + " x" + g.Count()));
 
 	[Fact]
-	public void Job08_Stage_start_sets_up_the_run_from_the_configs()
+	public void Stage_start_sets_up_the_run_from_the_configs()
 	{
 		Run("load Stage", "frames 1");
 
@@ -48,7 +48,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void Job09_Enemy_waves_spawn_enemies_and_raise_the_level()
+	public void Enemy_waves_spawn_enemies_and_raise_the_level()
 	{
 		Run("load Stage", "frames 75");
 		Assert.Empty(Clones("EnemyRSS1"));
@@ -62,7 +62,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void Job10_A_finger_drags_the_ship_keeping_its_offset_and_region()
+	public void A_finger_drags_the_ship_keeping_its_offset_and_region()
 	{
 		Run("load Stage", "frames 1", "touch 1 540 700", "frames 1");
 		Assert.False(Find<SpriteRenderer>("PauseButton").enabled);
@@ -80,7 +80,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void Job11_The_ship_fires_its_weapon_upward()
+	public void The_ship_fires_its_weapon_upward()
 	{
 		Run("load Stage", "frames 10");
 		AssertAt(0, -502, Assert.Single(Clones("Laser0")));
@@ -90,7 +90,7 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void Job12_Bullets_kill_an_enemy_that_drops_a_powerup_the_ship_collects()
+	public void Bullets_kill_an_enemy_that_drops_a_powerup_the_ship_collects()
 	{
 		Run("load Stage", "frames 1");
 		var enemy = UnityEngine.Object.Instantiate(Find("EnemyRSS1")).GetComponent<EnemyBase>();

@@ -1,5 +1,5 @@
 /*
- * Jobs 18-23: the letterbox camera, the scrolling backgrounds, the sound of a power-up coming into
+ * The letterbox camera, the scrolling backgrounds, the sound of a power-up coming into
  * view, the touch test buttons, the touch-trigger panel and the touch example, then the rules they
  * rest on.
  */
@@ -30,10 +30,10 @@ public class ViewTests : GameTest
 
 	static bool TextShown(string name) => Find<Text>(name).enabled;
 
-	// ---- one test a job ----
+	// ---- one test each ----
 
 	[Fact]
-	public void Job18_Letterbox_camera_refits_the_play_area_60_frames_after_a_screen_change()
+	public void Letterbox_camera_refits_the_play_area_60_frames_after_a_screen_change()
 	{
 		Load("Stage");
 		Run("frames 1", "screen 1600 1200", "frames 59");
@@ -43,7 +43,7 @@ public class ViewTests : GameTest
 	}
 
 	[Fact]
-	public void Job19_Menu_background_scrolls_down_with_its_copy_a_height_above()
+	public void Menu_background_scrolls_down_with_its_copy_a_height_above()
 	{
 		Load("MainMenu");
 		Frames(10);
@@ -56,7 +56,7 @@ public class ViewTests : GameTest
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void Job20_A_power_up_plays_its_sound_when_it_comes_into_view_if_effects_are_on(bool sfx)
+	public void A_power_up_plays_its_sound_when_it_comes_into_view_if_effects_are_on(bool sfx)
 	{
 		Configs.optionUseSFX = sfx;
 		Load("Stage");
@@ -69,7 +69,7 @@ public class ViewTests : GameTest
 	}
 
 	[Fact]
-	public void Job21_A_touch_on_the_cycle_button_lights_it_and_changes_the_weapon()
+	public void A_touch_on_the_cycle_button_lights_it_and_changes_the_weapon()
 	{
 		Load("Stage");
 		Frames(1);
@@ -85,7 +85,7 @@ public class ViewTests : GameTest
 	}
 
 	[Fact]
-	public void Job22_The_resume_button_hides_at_start_and_once_shown_a_touch_resumes()
+	public void The_resume_button_hides_at_start_and_once_shown_a_touch_resumes()
 	{
 		Load("Stage");
 		Frames(1);
@@ -102,7 +102,7 @@ public class ViewTests : GameTest
 	}
 
 	[Fact]
-	public void Job23_Touch_example_spawns_a_ball_at_each_touch_that_flies_off()
+	public void Touch_example_spawns_a_ball_at_each_touch_that_flies_off()
 	{
 		Load("InputExample");
 		Run("touch 1 540 960", "touch 2 100 200", "frames 1");
@@ -117,7 +117,7 @@ public class ViewTests : GameTest
 		Assert.Empty(Host.FindAll("Ball(Clone)"));
 	}
 
-	// ---- the rules the jobs rest on ----
+	// ---- the rules they rest on ----
 
 	/// <summary>Where a camera-space point lands in normalized device coordinates under m.</summary>
 	static Vector2 Ndc(Matrix4x4 m, Vector3 p)
